@@ -48,11 +48,11 @@ public class FightingInterface : MonoBehaviour
     }
 
     /// <summary>
-    /// Always returns 0, whatever fighter is passed.
+    /// The fighter's slot: 0 for the player's fighter, 1 for the other, so each plays its own sounds.
     /// </summary>
     public static int GetIndex(Fighter f)
     {
-        return 0;
+        return f == Instance.Fighters[0] ? 0 : 1;
     }
 
     void Spawn()

@@ -187,22 +187,21 @@ public class MusicPlayer : MonoBehaviour
             }
         if (!GetComponent<AudioSource>().isPlaying)
         {
-            int index = (int)(Random.value*(sounds.Count-1));
+            int index = Random.Range(0, sounds.Count);
             PlayAll(index);
         }
     }
 
     void PlayRandomTrackMenu()
     {
-        // Random.value times Count-1 truncated picks an index from 0 to Count-2, e.g. 3 tracks
-        // give 0 or 1.
-        int index = (int)(Random.value * (menu_sounds.Count - 1));
+        // Any track of the list, the last one included.
+        int index = Random.Range(0, menu_sounds.Count);
         PlayMenu(index);
     }
 
     void PlayRandomTrackGame()
     {
-        int index = (int)(Random.value * (game_sounds.Count - 1));
+        int index = Random.Range(0, game_sounds.Count);
         PlayGame(index);
     }
 }
