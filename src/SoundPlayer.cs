@@ -21,7 +21,8 @@ public class SoundPlayer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// An empty or unknown name plays nothing, and so does a scene without a SoundPlayer.
+	/// An empty or unknown name plays nothing, and so does a scene without a SoundPlayer. A sound
+	/// asked for every frame, such as walking, goes on rather than starting again.
 	/// </summary>
 	public static void PlaySound(string name)
 	{
@@ -30,6 +31,10 @@ public class SoundPlayer : MonoBehaviour {
 			return;
 		}
 		AudioSource source = Instance.GetComponent<AudioSource>();
+		if(source.isPlaying && source.clip == Instance.sounds[name])
+		{
+			return;
+		}
 		source.clip = Instance.sounds[name];
 		source.Play();
 	}
