@@ -255,9 +255,10 @@ namespace UnityEngine
 			Console.WriteLine(message);
 		}
 
+		/// <summary>The exception's type and message, and where it was thrown.</summary>
 		public static void LogException(Exception exception)
 		{
-			Console.WriteLine(exception);
+			Console.WriteLine(exception.GetType().Name + ": " + exception.Message + (exception.StackTrace ?? "").Split('\n')[0]);
 		}
 	}
 }

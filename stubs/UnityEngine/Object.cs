@@ -105,7 +105,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
-		internal bool activeSelf = true, asset, kept;
+		internal bool asset, kept;
 		public string tag = "Untagged";
 		public Transform transform;
 
@@ -125,6 +125,8 @@ namespace UnityEngine
 
 		/// <summary>Not destroyed, and not part of an asset such as a prefab.</summary>
 		internal bool InScene { get { return !destroyed && !transform.root.gameObject.asset; } }
+
+		public bool activeSelf { get; private set; } = true;
 
 		internal bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
