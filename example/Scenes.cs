@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	public static readonly string[] Clips = { "Stand", "Walk", "Jump", "BasicAttack", "BasicAttack1", "BasicAttack2", "BackFromAttackToStand",
+	static readonly string[] Clips = { "Stand", "Walk", "Jump", "BasicAttack", "BasicAttack1", "BasicAttack2", "BackFromAttackToStand",
 		"SecondAttack", "Block", "BackFromBlockToStand", "GetDamage1", "GetDamage2", "PowerAttack" };
 
 	public static void Load(string level)
