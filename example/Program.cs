@@ -20,23 +20,13 @@ while ((line = Console.ReadLine()) != null)
 				Scenes.Frames(int.Parse(words[1]));
 				break;
 			case "key":
-				KeyCode key = Enum.Parse<KeyCode>(words[1]);
-				int frames = int.Parse(words[2]);
-				Host.Keys.Add(key);
-				Scenes.Frames(frames);
-				Host.Keys.Remove(key);
+				Scenes.Hold(Enum.Parse<KeyCode>(words[1]), int.Parse(words[2]));
 				break;
 			case "click":
-				Host.Mouse = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
-				Scenes.Frames(1);
-				Host.Mouse = null;
+				Scenes.Click(float.Parse(words[1]), float.Parse(words[2]));
 				break;
 			case "touch":
-				Vector2 point = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
-				int held = int.Parse(words[3]);
-				Host.Touches = new[] { point };
-				Scenes.Frames(held);
-				Host.Touches = new Vector2[0];
+				Scenes.Touch(float.Parse(words[1]), float.Parse(words[2]), int.Parse(words[3]));
 				break;
 			case "load":
 				Scenes.Load(words[1]);

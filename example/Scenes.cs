@@ -27,6 +27,30 @@ public static class Scenes
 			Host.Frame();
 	}
 
+	/// <summary>Holds a key for some frames.</summary>
+	public static void Hold(KeyCode key, int frames)
+	{
+		Host.Keys.Add(key);
+		Frames(frames);
+		Host.Keys.Remove(key);
+	}
+
+	/// <summary>One frame with a click at a GUI point, from the top left.</summary>
+	public static void Click(float x, float y)
+	{
+		Host.Mouse = new Vector2(x, y);
+		Frames(1);
+		Host.Mouse = null;
+	}
+
+	/// <summary>A touch at a screen point, from the bottom left, for some frames.</summary>
+	public static void Touch(float x, float y, int frames)
+	{
+		Host.Touches = new[] { new Vector2(x, y) };
+		Frames(frames);
+		Host.Touches = new Vector2[0];
+	}
+
 	/// <summary>Level, mode, round time left, both fighters' health, wins, looses and draws.</summary>
 	public static string Status()
 	{

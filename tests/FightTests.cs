@@ -58,24 +58,22 @@ public class FightTests
 		Fighter player = f.Fighters[0], ai = f.Fighters[1];
 		ai.GetComponent<FighterAI>().enabled = false;
 
-		Game.Hold(KeyCode.Q, 15);
-		Host.Touches = new[] { new Vector2(210, 40) };
-		Scenes.Frames(15);
-		Host.Touches = new Vector2[0];
+		Scenes.Hold(KeyCode.Q, 15);
+		Scenes.Touch(210, 40, 15);
 		Assert.Equal(1, player.transform.position.z, 2);
 
-		Game.Hold(KeyCode.Space, 1);
+		Scenes.Hold(KeyCode.Space, 1);
 		Scenes.Frames(5);
 		Assert.True(player.transform.position.y > 0);
 		Scenes.Frames(60);
 		Assert.Equal(0, player.transform.position.y);
 
-		Game.Hold(KeyCode.LeftControl, 1);
+		Scenes.Hold(KeyCode.LeftControl, 1);
 		Scenes.Frames(20);
-		Game.Click(45, 440);
+		Scenes.Click(45, 440);
 		Scenes.Frames(20);
 		Assert.Equal(70, ai.Health);
-		Game.Click(740, 440);
+		Scenes.Click(740, 440);
 		Scenes.Frames(20);
 		Assert.Equal(45, ai.Health);
 	}
@@ -88,7 +86,7 @@ public class FightTests
 		ai.GetComponent<FighterAI>().enabled = false;
 		player.transform.position = new Vector3(0, 0, 1);
 		player.MaxChargeTime = 1;
-		Game.Click(45, 365);
+		Scenes.Click(45, 365);
 		Scenes.Frames(32);
 		Assert.Equal(100 - 30, ai.Health);
 	}
@@ -97,8 +95,8 @@ public class FightTests
 	public void BlockTakesBlockReductionOfTheDamage()
 	{
 		Fighter player = Game.Fight().Fighters[0];
-		Game.Hold(KeyCode.W, 1);
-		Game.Hold(KeyCode.F1, 1);
+		Scenes.Hold(KeyCode.W, 1);
+		Scenes.Hold(KeyCode.F1, 1);
 		Assert.Equal(100 - (int)(10 * player.BlockReduction), player.Health);
 	}
 
@@ -107,7 +105,7 @@ public class FightTests
 	{
 		FightingInterface f = Game.Fight();
 		f.Fighters[1].GetComponent<FighterAI>().enabled = false;
-		Game.Hold(KeyCode.LeftControl, 1);
+		Scenes.Hold(KeyCode.LeftControl, 1);
 		Scenes.Frames(20);
 		Assert.Equal(100, f.Fighters[1].Health);
 	}
@@ -117,7 +115,7 @@ public class FightTests
 	{
 		FightingInterface f = Game.Fight();
 		Fighter player = f.Fighters[0];
-		Game.Hold(KeyCode.A, 60);
+		Scenes.Hold(KeyCode.A, 60);
 		Assert.InRange(player.transform.position.z, f.MinZ, f.MinZ + 0.1f);
 		Assert.True(f.CanMove(new Vector3(0, 0, f.MaxZ)));
 		Assert.False(f.CanMove(new Vector3(0, 0, f.MaxZ + 0.01f)));
@@ -142,7 +140,7 @@ public class FightTests
 		Transform camera = Camera.main.transform;
 		f.Fighters[1].TakeDamage(10);
 		Assert.Equal(0, camera.rotation.eulerAngles.z, 3);
-		Game.Hold(KeyCode.F1, 1);
+		Scenes.Hold(KeyCode.F1, 1);
 		Assert.Equal(3, camera.rotation.eulerAngles.z, 3);
 		Scenes.Frames(10);
 		Assert.Equal(0, camera.rotation.eulerAngles.z, 3);

@@ -17,20 +17,6 @@ static class Game
 		return FightingInterface.Instance;
 	}
 
-	public static void Hold(KeyCode key, int frames)
-	{
-		Host.Keys.Add(key);
-		Scenes.Frames(frames);
-		Host.Keys.Remove(key);
-	}
-
-	public static void Click(float x, float y)
-	{
-		Host.Mouse = new Vector2(x, y);
-		Scenes.Frames(1);
-		Host.Mouse = null;
-	}
-
 	public static void Until(Func<bool> done, int most = 1000)
 	{
 		for (int i = 0; i < most && !done(); i++)

@@ -17,9 +17,9 @@ public class MenuTests
 
 		string advert = "AndroidJavaObject: com.am.events.Event.showInterstitial()";
 		Assert.Contains(advert, Game.Printed(() => { Scenes.Load("fight"); Scenes.Frames(2); }));
-		Game.Hold(KeyCode.Escape, 1);
+		Scenes.Hold(KeyCode.Escape, 1);
 		Scenes.Frames(1);
-		Game.Hold(KeyCode.Escape, 1);
+		Scenes.Hold(KeyCode.Escape, 1);
 		Scenes.Frames(1);
 		Assert.Equal((1, 1), (pauses, resumes));
 		Assert.DoesNotContain(advert, Game.Printed(() => { Scenes.Load("menu"); Scenes.Frames(30); }));
@@ -36,7 +36,7 @@ public class MenuTests
 		FightingInterface f = Game.Fight();
 		activerek rek = GameObject.Find("activerek").GetComponent<activerek>();
 		GameObject rekl = rek.rekl, gameui = rek.gameui;
-		Game.Hold(KeyCode.Escape, 1);
+		Scenes.Hold(KeyCode.Escape, 1);
 		float left = f.roundTimer;
 		Scenes.Frames(30);
 		Assert.Equal(InterfaceMode.GameMenu, UserInterface.Instance.Mode);
@@ -44,7 +44,7 @@ public class MenuTests
 		Assert.Equal(left, f.roundTimer);
 		Assert.True(rekl.activeSelf && Game.Drew("Label", "Pause"));
 
-		Game.Hold(KeyCode.Escape, 1);
+		Scenes.Hold(KeyCode.Escape, 1);
 		Assert.Equal(InterfaceMode.Game, UserInterface.Instance.Mode);
 		Assert.False(rekl.activeSelf);
 		Scenes.Frames(1);
