@@ -77,7 +77,6 @@ public static class Scenes
 		new GameObject("UserInterface").AddComponent<UserInterface>();
 		FightingInterface f = new GameObject("FightingInterface").AddComponent<FightingInterface>();
 		f.gameObject.AddComponent<CameraNewRotator>();
-		f.OnePlayerMode = false;
 		// Not a whole number of the AI's 0.05 steps apart, so it stops inside BasicAttackDistance.
 		f.Positions = new[] { new Vector3(0, 0, -2), new Vector3(0, 0, 2.02f) };
 		f.FightersPrefabs = new[] { Fighter("Robot1"), Fighter("Robot2") };

@@ -7,7 +7,8 @@ using UnityEngine;
 public class FightingInterface : MonoBehaviour
 {
     public static FightingInterface Instance;
-    public bool OnePlayerMode = true;
+    // Fighter and the rounds need the computer's fighter in slot 1, so it is spawned by default.
+    public bool OnePlayerMode = false;
 
     public bool LinkedCamera;
     public Vector3[] Positions;
