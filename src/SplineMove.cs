@@ -130,11 +130,19 @@ public class SplineMove : MonoBehaviour
 			}
 		}
 		isPreviewEnabled = true;
+		// Passes for a target move, so the next Update places the spheres even if the target
+		// stays still.
+		targetLastPosition = new Vector3(-9999, -9999, -9999);
 	}
 	
 	public void HidePreview()
 	{
 		isPreviewEnabled = false;
+		// No spheres exist before ShowPreview, or a Start with displayPreview, makes them.
+		if(spheres == null)
+		{
+			return;
+		}
 		for(int i=0;i<spheres.Length;i++)
 		{
 			spheres[i].transform.position = new Vector3(-9999, -9999, -9999);

@@ -129,11 +129,14 @@ public class EffectTests
 		Scenes.Frames(1);
 		Assert.True(spline.curve.GetPoint(0.5f) == new Vector3(5, 2.5f, 0));
 
+		spline.HidePreview();
 		spline.ShowPreview();
-		spline.target.position = new Vector3(20, 0, 0);
 		Scenes.Frames(1);
 		GameObject[] spheres = GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Sphere").ToArray();
 		Assert.Equal(10, spheres.Length);
+		Assert.Contains(spheres, s => s.transform.position == new Vector3(5, 2.5f, 0));
+		spline.target.position = new Vector3(20, 0, 0);
+		Scenes.Frames(1);
 		Assert.Contains(spheres, s => s.transform.position == new Vector3(10, 5, 0));
 		spline.HidePreview();
 		Assert.All(spheres, s => Assert.Equal(-9999, s.transform.position.x));
