@@ -80,6 +80,7 @@ public class SplineMove : MonoBehaviour
 		if(start != null && start.position != startPos)
 		{
 			startPos = start.position;
+			changeBezier();
 		}
 		if(targetPos != targetLastPosition)
 		{
@@ -93,9 +94,8 @@ public class SplineMove : MonoBehaviour
 			{
 				for(int i=0;i<spheres.Length;i++)
 				{
-					// t runs 0 to just under 1 when the count is a multiple of ten, e.g. 40 gives
-					// steps of 0.025; under ten spheres divides by zero.
-					spheres[i].transform.position = curve.GetPoint(i*0.1f/(spheres.Length/10));
+					// t runs 0 to just under 1, e.g. 40 spheres give steps of 0.025.
+					spheres[i].transform.position = curve.GetPoint((float)i/spheres.Length);
 				}
 			}
 			if(target != null)
@@ -111,8 +111,8 @@ public class SplineMove : MonoBehaviour
 	
 	void changeBezier()
 	{
-		Vector3 upCenterVector = targetPos-transform.position;
-		Vector3 moveUpVector = Vector3.MoveTowards(transform.position, targetPos, upCenterVector.magnitude/2);
+		Vector3 upCenterVector = targetPos-startPos;
+		Vector3 moveUpVector = Vector3.MoveTowards(startPos, targetPos, upCenterVector.magnitude/2);
 		// The control point sits half the distance above the midpoint, e.g. target 10 units away
 		// puts it 5 units up.
 		center = moveUpVector + Vector3.up * upCenterVector.magnitude/2;
