@@ -542,6 +542,7 @@ public class Fighter : MonoBehaviour {
 			else
 			{
 				Anim.Play("BasicAttack");
+				lastAnimationTimer = Anim["BasicAttack"].length;
 			}
 			attacked = true;
 			damageDealed = false;
@@ -558,7 +559,7 @@ public class Fighter : MonoBehaviour {
 		{
 			SoundPlayer.PlaySound(FightingInterface.Instance.SecondAttackSound[FightingInterface.GetIndex(this)]);
 			Anim.Play("SecondAttack");
-			lastAnimationTimer = Anim["BasicAttack1"].length;
+			lastAnimationTimer = Anim["SecondAttack"].length;
 			second_attacked = true;
 			damageDealed = false;
 		}

@@ -73,9 +73,18 @@ public class FightTests
 		Scenes.Click(45, 440);
 		Scenes.Frames(20);
 		Assert.Equal(70, ai.Health);
+		// A second attack clip longer than the basic one: damage lands past its midpoint.
+		player.Anim["SecondAttack"].length = 5;
 		Scenes.Click(740, 440);
-		Scenes.Frames(20);
+		Scenes.Frames(45);
 		Assert.Equal(45, ai.Health);
+
+		// One basic attack, started once the second attack's clip time has run out.
+		player.TwoBasicAttacks = false;
+		Scenes.Frames(120);
+		Scenes.Hold(KeyCode.LeftControl, 1);
+		Scenes.Frames(20);
+		Assert.Equal(30, ai.Health);
 	}
 
 	[Fact]
