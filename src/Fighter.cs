@@ -614,7 +614,7 @@ public class Fighter : MonoBehaviour {
 		}
 		else
 		{
-			if(!Anim.Play("PowerAttack") && !Anim.IsPlaying("BasicAttack2"))
+			if(!Anim.IsPlaying("PowerAttack") && !Anim.IsPlaying("BasicAttack2"))
 			{
 				Decharge();
 			}

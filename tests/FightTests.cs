@@ -98,6 +98,12 @@ public class FightTests
 		Scenes.Click(45, 365);
 		Scenes.Frames(32);
 		Assert.Equal(100 - 30, ai.Health);
+
+		// A second click once the charge clip has played releases the charge early.
+		Scenes.Click(45, 365);
+		Scenes.Frames(20);
+		Scenes.Click(45, 365);
+		Assert.True(ai.Health < 70);
 	}
 
 	[Fact]
