@@ -13,8 +13,10 @@ public class ScoresTextScript : MonoBehaviour {
 		if (transform.childCount > 0)
 		{
 			ScoresTextScript s = transform.GetChild(0).GetComponent<ScoresTextScript>();
-			// The child is given the same score so it shows the same text.
+			// The child is given the same score, and its text is set again, so it shows the same
+			// text even when its own Start ran first.
 			s.Scores = this.Scores;
+			s.Start();
 		}
 		currentLifetime = 0f;
 		string text = string.Empty;
