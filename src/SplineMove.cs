@@ -111,11 +111,11 @@ public class SplineMove : MonoBehaviour
 	
 	void changeBezier()
 	{
-		Vector3 upCenterVector = targetPos-startPos;
-		Vector3 moveUpVector = Vector3.MoveTowards(startPos, targetPos, upCenterVector.magnitude/2);
+		Vector3 startToTarget = targetPos-startPos;
+		Vector3 midpoint = Vector3.MoveTowards(startPos, targetPos, startToTarget.magnitude/2);
 		// The control point sits half the distance above the midpoint, e.g. target 10 units away
 		// puts it 5 units up.
-		center = moveUpVector + Vector3.up * upCenterVector.magnitude/2;
+		center = midpoint + Vector3.up * startToTarget.magnitude/2;
 		curve = new Bezier3(startPos, center, targetPos);
 	}
 	
@@ -173,19 +173,19 @@ public class Bezier3
 		
 		float omt = 1f - t;
 		float omt2 = omt * omt;
-		float t2 = 2f * t * omt;
-		float t3 = t * t;
+		float twoTOmt = 2f * t * omt;
+		float tSquared = t * t;
 		return new Vector3 
 			(
 				a.x * omt2 + 
-				b.x  * t2 + 
-				c.x * t3,
+				b.x  * twoTOmt + 
+				c.x * tSquared,
 				a.y * omt2  + 
-				b.y * t2 + 
-				c.y * t3,
+				b.y * twoTOmt + 
+				c.y * tSquared,
 				a.z * omt2  +
-				b.z * t2  + 
-				c.z * t3
+				b.z * twoTOmt  + 
+				c.z * tSquared
 				);
 	}
 }
