@@ -10,9 +10,8 @@ public class XMLNodeList : ArrayList
     /// </summary>
     public XMLNode Pop()
     {
-        XMLNode node = null;
         // Throws on an empty list.
-        node = (XMLNode)this[Count - 1];
+        XMLNode node = (XMLNode)this[Count - 1];
         Remove(node);
         return node;
     }
