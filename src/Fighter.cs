@@ -103,7 +103,7 @@ public class Fighter : MonoBehaviour {
 
 	void Start () {
 
-		startPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		startPosition = transform.position;
 
 		if(AIDecrease && AI)
 		{
@@ -131,7 +131,7 @@ public class Fighter : MonoBehaviour {
 
 		foreach(Rigidbody body in Rigidbodies)
 		{
-			body.velocity = new Vector3(0, 0, 0);
+			body.velocity = Vector3.zero;
 			// Ragdoll bodies stay kinematic until death so they follow the animation.
 			body.isKinematic = true;
 		}
@@ -253,7 +253,7 @@ public class Fighter : MonoBehaviour {
 					body.isKinematic = false;
 				}
 				
-				body.velocity = new Vector3(0, 0, 0);
+				body.velocity = Vector3.zero;
 				body.isKinematic = true;
 				
 				
