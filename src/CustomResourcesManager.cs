@@ -48,9 +48,9 @@ public class CustomResourcesManager : MonoBehaviour
 	void LoadClassesByResources ()
     {
 		classes = new List<string>();
-		Object[] temps = Resources.LoadAll(CUSTOM_ITEM_PATH, typeof(TextAsset));
+		Object[] assets = Resources.LoadAll(CUSTOM_ITEM_PATH, typeof(TextAsset));
 		
-		foreach (Object o in temps)
+		foreach (Object o in assets)
         {
 			TextAsset t = (TextAsset)o;
 			
