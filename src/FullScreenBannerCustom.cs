@@ -28,8 +28,8 @@ public class FullScreenBannerCustom: MonoBehaviour
     {
         try
         {
-            AndroidJavaObject event1 = new AndroidJavaObject("com.am.events.Event");
-            event1.CallStatic("showInterstitial");
+            AndroidJavaObject eventClass = new AndroidJavaObject("com.am.events.Event");
+            eventClass.CallStatic("showInterstitial");
 			
 			msg = "Success!";
         }
